@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// A plain MonoBehaviour whose Start and Update are empty.
+/// </summary>
+public class BaseTargetEffect : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Fireball : BaseProjectile
+{
+    /// <summary>
+    /// Hits once, then is destroyed. Returning true skips the base damage.
+    /// </summary>
+    protected override bool SpecialEffect(BaseEnemy enemy)
+    {
+        enemy.ReceiveDamage(effect.CurrentDamage);
+        Destroy(gameObject);
+        return true;
+    }
+}
