@@ -565,6 +565,12 @@ public class MainMenu : MonoBehaviour {
 			IsPoints = false;
 		}
 		y += buttonHeight + 13;
+		buttonRect = new Rect(Screen.width / 2 + buttonIndent, y, buttonSize, buttonHeight);
+		if (GUI.Button(buttonRect, "BUY POINTS")) {
+			menu = MainMenuStatus.BuyPoints;
+			IsPoints = false;
+		}
+		y += buttonHeight + 13;
 		buttonRect = new Rect((Screen.width / 2) + buttonIndent + buttonSize/4, y, buttonSize/2, labelHeight + 10);
 		GUI.Label(buttonRect, "Points: " + playerData.Points, Skin.customStyles[1]);
 		buttonRect = new Rect(0,10, (Screen.width / 2) - 20, labelHeight + 10);
