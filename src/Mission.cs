@@ -330,6 +330,10 @@ public class Mission : MonoBehaviour {
             {
                 playerData.EnemiesPerHit++;
             }
+            if (mission.IsSpecialEffectSlot)
+            {
+                playerData.SpecialEffectSlot++;
+            }
             reward.IsVictory = true;
         }
         reward2 += player.TotalPoints;
