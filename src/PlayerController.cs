@@ -171,6 +171,10 @@ public class PlayerController : MonoBehaviour
         {
             DealComboDamage();
         }
+        if (mission.CanContinue(transform.position.x))
+        {
+            mission.UpdateLevelPart(transform.position.x);
+        }
         CheckEnd();
 
         if (IsAttack)
