@@ -672,8 +672,7 @@ public class PlayerController : MonoBehaviour
     {
         get
         {
-            // Index 1 is read here.
-            return mission.playerData.SelectedEffects[1].SpecialEffect.CanCast;
+            return mission.playerData.SelectedEffects[2].SpecialEffect.CanCast;
         }
     }
     void OnDrawGizmosSelected()
