@@ -81,7 +81,7 @@ namespace Host
                 Engine.Step();
         }
 
-        /// <summary>"click X Y" is a GUI point; "click TEXT" is the centre of last frame's button with that text.</summary>
+        /// <summary>"click X Y" is a GUI point; "click TEXT" is the centre of last frame's button or toggle with that text.</summary>
         static Vector2? Point(string[] words)
         {
             float x, y;
@@ -89,7 +89,7 @@ namespace Host
                 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
                 return new Vector2(x, y);
             var text = string.Join(" ", words.Skip(1));
-            var button = Engine.Draws.FirstOrDefault(d => d.Kind == "Button" && d.Text == text);
+            var button = Engine.Draws.FirstOrDefault(d => (d.Kind == "Button" || d.Kind == "Toggle") && d.Text == text);
             if (button == null)
                 return null;
             return new Vector2(button.Rect.x + button.Rect.width / 2, button.Rect.y + button.Rect.height / 2);
