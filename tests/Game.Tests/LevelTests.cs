@@ -141,7 +141,7 @@ namespace Game.Tests
             var player = new PlayerInformation { BonusHP = 5, SpecialEffectSlot = 3 };
             foreach (var id in new[] { 1, 5, 8 })
             {
-                player.Effects.Add(new PlayerSpecialEffect { SpecialEffectID = id });
+                player.Effects.Add(new PlayerSpecialEffect { SpecialEffectID = id, RankTimer = 12 });
                 player.SelectedEffects.Add(new PlayerSelectedEffect { Index = player.SelectedEffects.Count, SpecialEffectID = id });
             }
             Play(1, player);
@@ -150,7 +150,7 @@ namespace Game.Tests
             Ninja.CurrentHp = Ninja.MaximumHp - 1;
             Run("hold B 0.1", "wait 0.2");
             Assert.Equal(Ninja.MaximumHp, Ninja.CurrentHp);
-            Assert.Contains("60", Drawn("Label"));
+            Assert.Contains("45", Drawn("Label"));
             Assert.DoesNotContain("Healing", Drawn("Texture"));
             Assert.Contains("ArcaneExposion", Drawn("Texture"));
 
@@ -160,7 +160,7 @@ namespace Game.Tests
             Run("hold T 0.1", "wait 1");
             Assert.Equal(hp - 25, enemy.CurrentHp);
             Assert.False(Exists("Fireball(Clone)"));
-            Assert.Contains("19", Drawn("Label"));
+            Assert.Contains("4", Drawn("Label"));
 
             Run("wait 1");
             InFront();
