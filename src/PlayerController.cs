@@ -374,18 +374,16 @@ public class PlayerController : MonoBehaviour
 
         attackTimer += Time.deltaTime;
 
-        int i = 0;
         foreach (var effect in mission.playerData.SelectedEffects)
         {
             effect.SpecialEffect.currentTimer += Time.deltaTime;
             // The selected spell only fires after its 0.15 s timer runs, giving the Magic
             // animation time to start. CastEffect sets the index back to -1, so each cast fires
             // once.
-            if (effect.SpecialEffect.currentTimer >= 0.15f && currentSpecialEffectIndex == i)
+            if (effect.SpecialEffect.currentTimer >= 0.15f && currentSpecialEffectIndex == effect.Index)
             {
                 CastEffect();
             }
-            i++;
         }
     }
 
@@ -437,7 +435,7 @@ public class PlayerController : MonoBehaviour
 
     public void CastEffect()
     {
-        PlayerSelectedEffect e = mission.playerData.SelectedEffects[currentSpecialEffectIndex];
+        PlayerSelectedEffect e = mission.playerData.GetByIndex(currentSpecialEffectIndex);
         switch (e.SpecialEffect.CastType)
         {
             case CastTypeEnum.Projectile:
@@ -491,7 +489,7 @@ public class PlayerController : MonoBehaviour
     {
         if (IsAttack)
             return;
-        PlayerSelectedEffect e = mission.playerData.SelectedEffects[index];
+        PlayerSelectedEffect e = mission.playerData.GetByIndex(index);
         if (!e.SpecialEffect.CanCast)
             return;
         // Restarting the spell timer sets when Timers will cast it. A cast also counts as activity
@@ -656,7 +654,7 @@ public class PlayerController : MonoBehaviour
     {
         get
         {
-            return mission.playerData.SelectedEffects[0].SpecialEffect.CanCast;
+            return mission.playerData.FirstSpell.SpecialEffect.CanCast;
 
         }
     }
@@ -664,7 +662,7 @@ public class PlayerController : MonoBehaviour
     {
         get
         {
-            return mission.playerData.SelectedEffects[1].SpecialEffect.CanCast;
+            return mission.playerData.SecondSpell.SpecialEffect.CanCast;
 
         }
     }
@@ -672,7 +670,7 @@ public class PlayerController : MonoBehaviour
     {
         get
         {
-            return mission.playerData.SelectedEffects[2].SpecialEffect.CanCast;
+            return mission.playerData.ThirdSpell.SpecialEffect.CanCast;
         }
     }
     void OnDrawGizmosSelected()

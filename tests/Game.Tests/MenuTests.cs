@@ -136,6 +136,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void M5_in_a_level_each_spell_keeps_its_slot_when_another_slot_is_cleared()
+        {
+            var player = new PlayerInformation { SpecialEffectSlot = 3 };
+            foreach (var id in new[] { 1, 2, 3 })
+                player.Effects.Add(new PlayerSpecialEffect { SpecialEffectID = id });
+            player.SelectedEffects.Add(new PlayerSelectedEffect { Index = 0, SpecialEffectID = 2 });
+            player.SelectedEffects.Add(new PlayerSelectedEffect { Index = 1, SpecialEffectID = 1 });
+            Start(player);
+            Run("click START", "click SPELLS");
+            ClickOn("Texture", "HolyMissile");
+            Engine.LoadLevel(1);
+            Run("wait 2.5", "click START", "hold G 0.1", "wait 0.2");
+            Assert.Contains(Engine.Objects, o => o.name == "Fireball(Clone)");
+
+            Engine.LoadLevel(0);
+            Run("wait 0.1", "click START", "click SPELLS", "click ArcaneMissile");
+            Engine.LoadLevel(1);
+            Run("wait 2.5", "click START", "hold T 0.1", "wait 0.2");
+            Assert.Contains(Engine.Objects, o => o.name == "ArcaneMissile(Clone)");
+            Assert.Contains("Fireball", Drawn("Texture"));
+            Assert.Contains("75", Drawn("Label"));
+
+            Engine.LoadLevel(0);
+            Run("wait 0.1", "click START", "click SPELLS", "click RightArrow");
+            ClickOn("Texture", "Fireball");
+            Run("click RightArrow", "click HolyMissile");
+            Engine.LoadLevel(1);
+            Run("wait 2.5", "click START", "hold B 0.1", "wait 0.2");
+            Assert.Contains(Engine.Objects, o => o.name == "HolyMissile(Clone)");
+        }
+
+        [Fact]
         public void M6_a_points_pack_is_answered_not_paid_and_grants_nothing()
         {
             Start(new PlayerInformation());
