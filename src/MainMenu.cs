@@ -68,13 +68,13 @@ public class MainMenu : MonoBehaviour {
 		smallButtonSize = Screen.width / 11;
 		upgrades = new List<UpgradeItem>();
 		LoadImages();
-		PrepareUpgrades();
 		AndroidPurchases.Load();
 		paymentObject = GameObject.Find("UnityGameObjectReceiver").GetComponent<UnityGameObjectReceiver>();
 		if (playerData.LastLoginDate < DateTime.Now.AddDays(-1)) {
 			IsPoints = true;
 			playerData.Points += 2000;
 		}
+		PrepareUpgrades();
 		playerData.LastLoginDate = DateTime.Now;
 		playerData.Save();
 		playerEffects = new List<SpecialEffectXML>();

@@ -18,16 +18,22 @@ namespace Game.Tests
         [Fact]
         public void M1_the_first_start_of_a_day_gives_the_daily_reward_once()
         {
+            new PlayerInformation { Points = 1000, NormalAttackBonus = 12 }.Save();
             Start();
             Assert.Contains("Daily reward: 2000", Drawn("Label"));
-            Assert.Equal(4500, Saved.Points);
+            Assert.Equal(3000, Saved.Points);
             Assert.Equal(DateTime.Now.Date, Saved.LastLoginDate.Date);
             Run("click OK");
             Assert.DoesNotContain("Daily reward: 2000", Drawn("Label"));
 
+            Run("click UPGRADES");
+            ClickOn("Texture", "NormalAttack");
+            Run("click UPGRADE");
+            Assert.Contains("Points:  986", Drawn("Label"));
+
             Commands.Start(1280, 720, 1);
             Assert.DoesNotContain("Daily reward: 2000", Drawn("Label"));
-            Assert.Equal(4500, Saved.Points);
+            Assert.Equal(986, Saved.Points);
         }
 
         [Fact]
