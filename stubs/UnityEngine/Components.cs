@@ -167,7 +167,19 @@ namespace UnityEngine
     /// <summary>A box standing on its object's position: 1 x 2 x 1, times the object's scale.</summary>
     public class Collider : Component
     {
-        public bool enabled = true;
+        bool on = true;
+
+        /// <summary>Turned off, the collider forgets the pairs it touched, so its overlaps begin anew when it is on again.</summary>
+        public bool enabled
+        {
+            get { return on; }
+            set
+            {
+                on = value;
+                if (!value)
+                    Physics.touching.RemoveWhere(pair => pair.Item1 == this || pair.Item2 == this);
+            }
+        }
 
         internal Vector3 Min { get { return Center - Half; } }
         internal Vector3 Max { get { return Center + Half; } }

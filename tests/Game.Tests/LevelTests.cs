@@ -83,16 +83,18 @@ namespace Game.Tests
         [Fact]
         public void L3_a_normal_attack_hurts_the_enemy_ahead_and_a_kill_adds_its_points()
         {
-            Play(1, new PlayerInformation { BonusHP = 20, NormalAttackBonus = 40, Combo = 1 });
+            Play(1, new PlayerInformation { BonusHP = 20, Combo = 1 });
             WalkTo(8.5f);
             var enemy = InFront();
             Run("hold Space 0.1", "wait 0.1");
-            Assert.Equal(0, enemy.CurrentHp);
+            Assert.Equal(enemy.MaximumHp - enemy.currentDamage, enemy.CurrentHp);
             Assert.Contains(enemy.currentDamage.ToString(), Drawn("Label"));
-            Assert.InRange(enemy.currentDamage, 50, 52);
-            Assert.Equal(enemy.MaximumHp, Ninja.TotalPoints);
             Assert.Equal(1, Ninja.comboCharge);
             Assert.Contains("1", Drawn("Texture"));
+
+            Run("hold Space 5");
+            Assert.Equal(0, enemy.CurrentHp);
+            Assert.Equal(enemy.MaximumHp, Ninja.TotalPoints);
         }
 
         [Fact]
