@@ -109,7 +109,6 @@ namespace UnityEngine
     public class Texture : Object
     {
         public int width;
-        public int height;
     }
 
     public class Texture2D : Texture

@@ -129,7 +129,6 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 
         /// <summary>A copy of this component's fields for Instantiate.</summary>

@@ -20,7 +20,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public Vector3 point;
     }
 
     public struct ContactPoint
@@ -55,7 +54,7 @@ namespace UnityEngine
                 if (Enters(ray, collider, out distance) && distance < nearest)
                 {
                     nearest = distance;
-                    hitInfo = new RaycastHit { transform = collider.transform, point = ray.origin + ray.direction * distance };
+                    hitInfo = new RaycastHit { transform = collider.transform };
                 }
             }
             return hitInfo.transform != null;

@@ -58,7 +58,7 @@ namespace UnityEngine
                     return new TextAsset { name = name, text = File.ReadAllText(file) };
                 case ".png":
                     var header = File.ReadAllBytes(file);
-                    return new Texture2D { name = name, width = BigEndian(header, 16), height = BigEndian(header, 20) };
+                    return new Texture2D { name = name, width = BigEndian(header, 16) };
                 case ".wav":
                     return new AudioClip { name = name };
                 case ".guiskin":

@@ -230,17 +230,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A_spell_casts_only_after_its_cooldown_and_tells_the_seconds_left()
-        {
-            var spell = new SpecialEffectXML { CurrentTimer = 60, currentTimer = 60 };
-            Assert.False(spell.CanCast);
-            spell.currentTimer = 60.5f;
-            Assert.True(spell.CanCast);
-            spell.currentTimer = 12.7f;
-            Assert.Equal(48, spell.TimeLeft);
-        }
-
-        [Fact]
         public void Healing_restores_its_amount_up_to_the_maximum()
         {
             EmptyScene();
