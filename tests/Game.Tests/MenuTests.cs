@@ -152,24 +152,24 @@ namespace Game.Tests
             Start(player);
             Run("click START", "click SPELLS");
             ClickOn("Texture", "HolyMissile");
-            Engine.LoadLevel(1);
-            Run("wait 2.5", "click START", "hold G 0.1", "wait 0.2");
+            Play(1);
+            Run("hold G 0.1", "wait 0.2");
             Assert.Contains(Engine.Objects, o => o.name == "Fireball(Clone)");
 
-            Engine.LoadLevel(0);
-            Run("wait 0.1", "click START", "click SPELLS", "click ArcaneMissile");
-            Engine.LoadLevel(1);
-            Run("wait 2.5", "click START", "hold T 0.1", "wait 0.2");
+            Start();
+            Run("click START", "click SPELLS", "click ArcaneMissile");
+            Play(1);
+            Run("hold T 0.1", "wait 0.2");
             Assert.Contains(Engine.Objects, o => o.name == "ArcaneMissile(Clone)");
             Assert.Contains("Fireball", Drawn("Texture"));
             Assert.Contains("75", Drawn("Label"));
 
-            Engine.LoadLevel(0);
-            Run("wait 0.1", "click START", "click SPELLS", "click RightArrow");
+            Start();
+            Run("click START", "click SPELLS", "click RightArrow");
             ClickOn("Texture", "Fireball");
             Run("click RightArrow", "click HolyMissile");
-            Engine.LoadLevel(1);
-            Run("wait 2.5", "click START", "hold B 0.1", "wait 0.2");
+            Play(1);
+            Run("hold B 0.1", "wait 0.2");
             Assert.Contains(Engine.Objects, o => o.name == "HolyMissile(Clone)");
         }
 
