@@ -85,7 +85,7 @@ namespace UnityEngine
             return near <= far;
         }
 
-        static IEnumerable<Collider> Colliders()
+        static List<Collider> Colliders()
         {
             return Engine.objects.SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled).ToList();
         }
@@ -107,7 +107,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            var colliders = Colliders().ToList();
+            var colliders = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
