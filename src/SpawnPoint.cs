@@ -176,7 +176,7 @@ public class SpawnPoint : MonoBehaviour
 		}
 	}
 	
-	Vector3 DeterminePosition()
+	Vector3 DeterminePosition(int tries = 0)
 	{
 		Vector3 position = transform.position;
 		if(RandomX){
@@ -211,8 +211,13 @@ public class SpawnPoint : MonoBehaviour
 			}
 		}
 		
-		// Retries with a fresh random point until floor is hit, with no limit on retries.
-		return DeterminePosition();
+		// Retries with a fresh random point until floor is hit. After 10 misses the last point is
+		// taken at floor height, as an outside spawn may lie beyond the floor's end.
+		if(tries >= 10){
+			position.y = 0;
+			return position;
+		}
+		return DeterminePosition(tries + 1);
 	}
 	
 	int GetRandom(int maximum)

@@ -194,6 +194,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void L7_an_outside_spawn_beyond_the_floor_s_end_still_sends_its_zombies()
+        {
+            Play(1, new PlayerInformation { BonusHP = 100 });
+            GameObject.Find("Floor").transform.position = new Vector3(1000, -2, 0);
+            GameObject.Find("SpawnPoint").GetComponent<SpawnPoint>().spawnType = SpawnTypeEnum.LeftOutside;
+            WalkTo(9);
+            Assert.Equal(2, Level.CurrentEnemies.Count);
+            Assert.All(Level.CurrentEnemies, e => Assert.True(e.transform.position.x < 0));
+        }
+
+        [Fact]
         public void L7_ranged_zombies_spit_acid_and_leaders_heal_the_others()
         {
             Play(12, new PlayerInformation { BonusHP = 100 }, 15);
