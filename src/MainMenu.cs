@@ -480,7 +480,7 @@ public class MainMenu : MonoBehaviour {
 		int counter = (selectedPage * 18 + 1);
 		int x=0;
 		int y=0;
-		foreach (MissionCampaign mission in selectedCampaign.Missions) {
+		foreach (MissionCampaign mission in selectedCampaign.Missions.GetRange(selectedPage * 18, Math.Min(18, selectedCampaign.Missions.Count - selectedPage * 18))) {
 			button = new Rect(40 + x*(Screen.width/6.5f),30 + smallButtonSize+23 + y*(smallButtonSize+13), smallButtonSize, smallButtonSize);
 			if (mission.Mission.IsUnlocked) {
 				if (GUI.Button(button, mission.Order.ToString(), Skin.customStyles[0])) {

@@ -61,6 +61,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void M2_a_campaign_of_more_than_18_missions_shows_them_18_a_page()
+        {
+            Start(new PlayerInformation());
+            var campaigns = (System.Collections.Generic.List<CampaignXML>)typeof(MainMenu)
+                .GetField("campaigns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(GameObject.Find("MainMenu").GetComponent<MainMenu>());
+            campaigns[0].Missions.AddRange(campaigns[0].Missions.ToList());
+            Run("click START", "click Graveyard");
+            var arrows = new[] { "BACK", "LeftArrow", "RightArrow" };
+            Assert.Equal(18, Drawn("Button").Count(t => !arrows.Contains(t)));
+            Run("click RightArrow");
+            Assert.Equal(new[] { "BACK", "LeftArrow", "Padlock", "Padlock" }, Drawn("Button"));
+        }
+
+        [Fact]
         public void M3_an_upgrade_shows_its_rank_and_price_and_spends_the_points()
         {
             var player = new PlayerInformation();
