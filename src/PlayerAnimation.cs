@@ -242,12 +242,11 @@ public class PlayerAnimation
                 break;
             case PlayerGameStateEnum.WalkBack:
                 {
-                    // Walking back reuses the walk clip and blends into it with CrossFade, so the
-                    // walkback clip set up in Prepare is not played here. The flag
+                    // Walking back blends into the walkback clip with CrossFade. The flag
                     // changeWalkDirection has no effect in this case.
-                    if (!this.playerAnimation.IsPlaying(walk))
+                    if (!this.playerAnimation.IsPlaying(walkback))
                     {
-                        this.playerAnimation.CrossFade(walk);
+                        this.playerAnimation.CrossFade(walkback);
                     }
                 }
                 break;

@@ -315,9 +315,7 @@ public class PlayerController : MonoBehaviour
         switch (status)
         {
             case PlayerGameStateEnum.StrongAttack: 
-                // This uses ">" while the normal attack uses ">=", so a strong attack can reach
-                // one more enemy than EnemiesPerHit.
-                if(damagedEnemies.Count>mission.playerData.EnemiesPerHit)
+                if(damagedEnemies.Count>=mission.playerData.EnemiesPerHit)
                 {
                     return;
                 }
@@ -621,9 +619,7 @@ public class PlayerController : MonoBehaviour
     {
         get
         {
-            // When IsAttack is true this check passes even if StrongAttack is 0, and only the
-            // timers decide.
-            if(mission.playerData.StrongAttack==0&&!IsAttack)
+            if(mission.playerData.StrongAttack==0||IsAttack)
             {
                 return false;
             }
@@ -638,7 +634,7 @@ public class PlayerController : MonoBehaviour
     {
         get
         {
-            if(mission.playerData.Combo==0&&!IsAttack)
+            if(mission.playerData.Combo==0||IsAttack)
             {
                 return false;
             }
