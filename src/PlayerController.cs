@@ -488,7 +488,7 @@ public class PlayerController : MonoBehaviour
         if (IsAttack)
             return;
         PlayerSelectedEffect e = mission.playerData.GetByIndex(index);
-        if (!e.SpecialEffect.CanCast)
+        if (e.SpecialEffect == null || !e.SpecialEffect.CanCast)
             return;
         // Restarting the spell timer sets when Timers will cast it. A cast also counts as activity
         // for the combo decay.

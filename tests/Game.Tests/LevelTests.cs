@@ -173,6 +173,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void L6_a_spell_key_for_an_empty_slot_casts_nothing()
+        {
+            Play(1, new PlayerInformation());
+            Run("hold T 0.1");
+            Assert.Empty(Engine.Errors);
+            Assert.Equal(PlayerGameStateEnum.Idle, Ninja.status);
+        }
+
+        [Fact]
         public void L7_zombies_rise_walk_beside_the_ninja_claw_and_sink_away()
         {
             Play(1, new PlayerInformation { BonusHP = 100 });
