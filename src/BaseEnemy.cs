@@ -20,7 +20,7 @@ public class BaseEnemy : MonoBehaviour
 	public float Delay;
 	public float DelayTimer;
 	
-	public float attackFrequeny = 0;
+	public float attackInterval = 0;
 	public float LifeTimer;
 	
 	public EnemyStateEnum status;

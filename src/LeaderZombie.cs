@@ -184,7 +184,7 @@ public class LeaderZombie : BaseEnemy
 				
 				// The wait grows by 0.6 s per landed hit, so the waits are 0, 0.6, 1.2 seconds and
 				// so on.
-				if(attackTimer > attackFrequeny && player.CurrentHp > 0)
+				if(attackTimer > attackInterval && player.CurrentHp > 0)
 				{
 					status = EnemyStateEnum.Attack;
 					attackTimer = 0;
@@ -213,7 +213,7 @@ public class LeaderZombie : BaseEnemy
 				DisplayClawEffect();
 				player.ReceiveDamage(1);
 				attackTimer = 0;
-				attackFrequeny += 0.6f;
+				attackInterval += 0.6f;
 			}
 
 			if(!animation.IsPlaying(attackAnimation))
@@ -235,10 +235,10 @@ public class LeaderZombie : BaseEnemy
 			break;
 		}
 		
-		Vector3 position2 = this.transform.position;
+		Vector3 newPosition = this.transform.position;
 		// Pins the zombie to ground height every frame, whatever its state.
-		position2.y = 0;
-		transform.position = position2;
+		newPosition.y = 0;
+		transform.position = newPosition;
 	}
 	
 	private void DisplayClawEffect()
@@ -264,9 +264,7 @@ public class LeaderZombie : BaseEnemy
 	
 	private void SelectAttackAnimation()
 	{
-		int random = GlobalSettings.GetRandom(2);
-		
-		switch(random)
+		switch(GlobalSettings.GetRandom(2))
 		{
 		case 1:
 				attackAnimation = "attack1";
@@ -282,13 +280,11 @@ public class LeaderZombie : BaseEnemy
 	
 	private void SelectHitAnimation()
 	{
-		string tempAnimation = "hit";
-		
-		hitAnimation = tempAnimation;
+		hitAnimation = "hit";
 		
 		// Stopping first lets a repeated hit restart the animation.
-		if(animation.IsPlaying(tempAnimation))
-			animation.Stop(tempAnimation);
+		if(animation.IsPlaying(hitAnimation))
+			animation.Stop(hitAnimation);
 		
 		animation.CrossFade(hitAnimation);
 	}
@@ -309,9 +305,7 @@ public class LeaderZombie : BaseEnemy
 	
 	private void SelectWalkAnimation()
 	{
-		int random = GlobalSettings.GetRandom(2);
-		
-		switch(random)
+		switch(GlobalSettings.GetRandom(2))
 		{
 		case 1:
 				walkAnimation = "walk1";

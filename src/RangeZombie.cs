@@ -153,7 +153,7 @@ public class RangeZombie : BaseEnemy
 					animation.CrossFade(idleAnimation);
 				
 				// No new attack starts once the player is dead.
-				if(attackTimer > attackFrequeny && player.CurrentHp>0){
+				if(attackTimer > attackInterval && player.CurrentHp>0){
 					status = EnemyStateEnum.Attack;
 					attackTimer = 0;
 					DealDamage = false;
@@ -245,11 +245,10 @@ public class RangeZombie : BaseEnemy
 	
 	void SelectHitAnimation()
 	{
-		string selection = "hit";
-		hitAnimation = selection;
+		hitAnimation = "hit";
 		
-		if(animation.IsPlaying(selection))
-			animation.Stop(selection);
+		if(animation.IsPlaying(hitAnimation))
+			animation.Stop(hitAnimation);
 		animation.CrossFade(hitAnimation);
 	}
 	
@@ -269,8 +268,7 @@ public class RangeZombie : BaseEnemy
 	void SelectWalkAnimation()
 	{
 		// Both walk styles use the same speed; only the clip differs.
-		int num = GlobalSettings.GetRandom(2);
-		switch(num){
+		switch(GlobalSettings.GetRandom(2)){
 		case 1:
 			walkAnimation = "walk1";
 			MovementSpeed = 2f;

@@ -71,38 +71,38 @@ public class SpawnPoint : MonoBehaviour
 		go.transform.position = DeterminePosition();
 		currentCreatures++;
 		
-		BaseEnemy r = go.GetComponent<BaseEnemy>();
-		r.mission = mission;
-		r.attackFrequeny = Random.Range(.9f,1.5f);
-		if(r is RangeZombie){
+		BaseEnemy enemy = go.GetComponent<BaseEnemy>();
+		enemy.mission = mission;
+		enemy.attackInterval = Random.Range(.9f,1.5f);
+		if(enemy is RangeZombie){
 			// Ranged zombies attack half a second less often than melee ones.
-			r.attackFrequeny+=.5f;
+			enemy.attackInterval+=.5f;
 		}
-		mission.AddEnemy(r);
+		mission.AddEnemy(enemy);
 		
-		AudioSource audioSource = r.gameObject.AddComponent<AudioSource>();
+		AudioSource audioSource = enemy.gameObject.AddComponent<AudioSource>();
 		audioSource.volume = .75f;
 		
 		switch(spawnType){
 		case SpawnTypeEnum.DarkRitualEffect:
 			GameObject darkRitual = (GameObject) Instantiate(Resources.Load("Effects/Ritual/pentagramRitual"));
 			darkRitual.transform.position = go.transform.position;
-			r.Delay = this.DelaySpawn;
+			enemy.Delay = this.DelaySpawn;
 			// A ritual spawn always gets some delay, so the zombie waits in idle while the effect
 			// plays.
 			if(DelaySpawn == 0)
-				r.Delay =.75f;
+				enemy.Delay =.75f;
 				
 			break;
 		case SpawnTypeEnum.Rise:
-			r.IsRise = true;
+			enemy.IsRise = true;
 			break;
 		default:
 			break;
 		}
 		
 		// Called last, since PrepareStats reads mission, Delay and IsRise set above.
-		r.PrepareStats();
+		enemy.PrepareStats();
 	}
 	
 	void SpawnZombie()
@@ -129,50 +129,50 @@ public class SpawnPoint : MonoBehaviour
 			break;
 		}
 		
-		BaseEnemy r;
+		BaseEnemy enemy;
 		
 		// Special zombies appear only beyond level 5, with chance (15 + level)% out of 100;
 		// leaders need level 12+ and a roll below 10.
 		if(rand < 15 + Application.loadedLevel && Application.loadedLevel > 5){
 			if(rand < 10 && Application.loadedLevel > 11){
-				r = go.AddComponent<LeaderZombie>();
-				r.GetUpTimer = Random.Range(2f,3f);
-				foreach(Transform xx in go.transform){
-					if(xx.gameObject.name == rendererName){
-						r.ZombieRenderer = xx.gameObject;
+				enemy = go.AddComponent<LeaderZombie>();
+				enemy.GetUpTimer = Random.Range(2f,3f);
+				foreach(Transform child in go.transform){
+					if(child.gameObject.name == rendererName){
+						enemy.ZombieRenderer = child.gameObject;
 					}
 				}
 				
 				// Assumes a child named rendererName exists; without it ZombieRenderer is null
 				// here.
-				r.ZombieRenderer.renderer.material.mainTexture = mission.LeaderZombieTexture;
-				r.MaximumHp = hp + 20;
+				enemy.ZombieRenderer.renderer.material.mainTexture = mission.LeaderZombieTexture;
+				enemy.MaximumHp = hp + 20;
 				
 			}else{
-				r = go.AddComponent<RangeZombie>();
-				r.GetUpTimer = Random.Range(1.5f,2.5f);
-				foreach(Transform xx in go.transform){
-					if(xx.gameObject.name == rendererName){
-						r.ZombieRenderer = xx.gameObject;
+				enemy = go.AddComponent<RangeZombie>();
+				enemy.GetUpTimer = Random.Range(1.5f,2.5f);
+				foreach(Transform child in go.transform){
+					if(child.gameObject.name == rendererName){
+						enemy.ZombieRenderer = child.gameObject;
 					}
 					
 				}
 				
-				r.ZombieRenderer.renderer.material.mainTexture = (Texture) mission.RangeTexture;
-				r.MaximumHp = hp;
+				enemy.ZombieRenderer.renderer.material.mainTexture = mission.RangeTexture;
+				enemy.MaximumHp = hp;
 			}
 		}else{
-			r = go.AddComponent<Zombie>();
-			int rand3 = GetRandom(3);
+			enemy = go.AddComponent<Zombie>();
+			int variation = GetRandom(3);
 			
-			foreach(Transform xx in go.transform){
-				if(xx.gameObject.name == rendererName)
-					r.ZombieRenderer = xx.gameObject;
+			foreach(Transform child in go.transform){
+				if(child.gameObject.name == rendererName)
+					enemy.ZombieRenderer = child.gameObject;
 			}
 				
-			r.ZombieRenderer.renderer.material.mainTexture = (Texture) mission.ZombieVariations[rand3-1];
-			r.GetUpTimer = Random.Range(1f,2f);
-			r.MaximumHp = hp;
+			enemy.ZombieRenderer.renderer.material.mainTexture = mission.ZombieVariations[variation-1];
+			enemy.GetUpTimer = Random.Range(1f,2f);
+			enemy.MaximumHp = hp;
 		}
 	}
 	

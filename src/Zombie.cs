@@ -150,7 +150,7 @@ public class Zombie : BaseEnemy
 					animation.CrossFade(idleAnimation);
 				
 				// No new attack starts once the player is dead.
-				if(attackTimer > attackFrequeny && player.CurrentHp > 0){
+				if(attackTimer > attackInterval && player.CurrentHp > 0){
 					status = EnemyStateEnum.Attack;
 					attackTimer = 0;
 					DealDamage = false;
@@ -177,7 +177,7 @@ public class Zombie : BaseEnemy
 				attackTimer = 0;
 				// Each landed claw adds 0.6 s to the wait before the next one, so a zombie attacks
 				// more slowly the longer it fights.
-				attackFrequeny+= .6f;
+				attackInterval+= .6f;
 											
 			}
 			
@@ -226,8 +226,7 @@ public class Zombie : BaseEnemy
 	
 	void SelectAttackAnimation()
 	{
-		int num = GlobalSettings.GetRandom(2);
-		switch(num){
+		switch(GlobalSettings.GetRandom(2)){
 		case 1:
 			attackAnimation = "attack1";
 			break;
@@ -242,11 +241,10 @@ public class Zombie : BaseEnemy
 	
 	void SelectHitAnimation()
 	{
-		string selection = "hit";
-		hitAnimation = selection;
+		hitAnimation = "hit";
 		
-		if(animation.IsPlaying(selection))
-			animation.Stop(selection);
+		if(animation.IsPlaying(hitAnimation))
+			animation.Stop(hitAnimation);
 		animation.CrossFade(hitAnimation);
 	}
 	
@@ -265,8 +263,7 @@ public class Zombie : BaseEnemy
 	
 	void SelectWalkAnimation()
 	{
-		int num = GlobalSettings.GetRandom(2);
-		switch(num){
+		switch(GlobalSettings.GetRandom(2)){
 		case 1:
 			walkAnimation = "walk1";
 			MovementSpeed = 2f;
