@@ -39,7 +39,7 @@ public class Mission : MonoBehaviour {
         }
         //inicijalizacija misija, pobjeda ili nije pobjeda?
         campaign = Storage.LoadById<CampaignXML>(mission.CampaignID, new CampaignXML());
-        PlayerMission pm = playerData.IsCompleted(mission.ID);
+        PlayerMission pm = playerData.GetMission(mission.ID);
         // A stored record counts as completed only when its MissionID is above 0.
         if(pm != null && pm.MissionID > 0)
         {
@@ -57,10 +57,10 @@ public class Mission : MonoBehaviour {
         // Every object in the scene that has a BaseEnemy component is tracked from the start.
         foreach (GameObject go in GameObjects)
         {
-            BaseEnemy be = go.GetComponent<BaseEnemy>();
-            if(be != null)
+            BaseEnemy enemy = go.GetComponent<BaseEnemy>();
+            if(enemy != null)
             {
-                CurrentEnemies.Add(be);
+                CurrentEnemies.Add(enemy);
             }
         }
         
@@ -73,10 +73,10 @@ public class Mission : MonoBehaviour {
         // Objects tagged BACKGROUND are destroyed when the player's IsBackGround setting is off.
         if (!playerData.IsBackGround)
         {
-            var bck = GameObject.FindGameObjectsWithTag("BACKGROUND");
-            for (int i = 0; i < bck.Length; i++)
+            var backgrounds = GameObject.FindGameObjectsWithTag("BACKGROUND");
+            for (int i = 0; i < backgrounds.Length; i++)
             {
-                Destroy(bck[i]);
+                Destroy(backgrounds[i]);
             }
         }
 
@@ -88,14 +88,9 @@ public class Mission : MonoBehaviour {
     private void LoadSounds()
     {
         // One clip per category is picked at each Prepare, and all zombies in the mission use it.
-        var rn = "Audio/ZombieRise/zombie_growl_" + GlobalSettings.GetRandom(6);
-        RiseSound = (AudioClip)Resources.Load(rn);
-
-        var ra = "Audio/ZombieAttack/zombie_attack_" + GlobalSettings.GetRandom(6);
-        AttackSound = (AudioClip)Resources.Load(ra);
-
-        var rh = "Audio/ZombieHit/zombie_hurt_" + GlobalSettings.GetRandom(10);
-        HitSound = (AudioClip)Resources.Load(rh);
+        RiseSound = (AudioClip)Resources.Load("Audio/ZombieRise/zombie_growl_" + GlobalSettings.GetRandom(6));
+        AttackSound = (AudioClip)Resources.Load("Audio/ZombieAttack/zombie_attack_" + GlobalSettings.GetRandom(6));
+        HitSound = (AudioClip)Resources.Load("Audio/ZombieHit/zombie_hurt_" + GlobalSettings.GetRandom(10));
     }
 
     private void LoadSpecialEffects()
@@ -149,17 +144,9 @@ public class Mission : MonoBehaviour {
     {
         // The list order (fat, strong, tall) fixes indices 0, 1 and 2.
         Zombies = new List<GameObject>();
-        string path = "Enemies/zombie_fat";
-        var zFat = (GameObject)Resources.Load(path);
-        Zombies.Add(zFat);
-
-        path = "Enemies/zombie_strong";
-        var z = (GameObject)Resources.Load(path);
-        Zombies.Add(z);
-
-        path = "Enemies/zombieTall";
-        z = (GameObject)Resources.Load(path);
-        Zombies.Add(z);
+        Zombies.Add((GameObject)Resources.Load("Enemies/zombie_fat"));
+        Zombies.Add((GameObject)Resources.Load("Enemies/zombie_strong"));
+        Zombies.Add((GameObject)Resources.Load("Enemies/zombieTall"));
         
     }
 
@@ -177,14 +164,11 @@ public class Mission : MonoBehaviour {
             listIndex = 19;
         }
 
-        var t1 = (Texture2D)Resources.Load("Enemies/ZombieTextures/zombie" + listIndex);
-        ZombieVariations.Add(t1);
+        ZombieVariations.Add((Texture2D)Resources.Load("Enemies/ZombieTextures/zombie" + listIndex));
         listIndex++;
-        var t2 = (Texture2D)Resources.Load("Enemies/ZombieTextures/zombie" + listIndex);
-        ZombieVariations.Add(t2);
+        ZombieVariations.Add((Texture2D)Resources.Load("Enemies/ZombieTextures/zombie" + listIndex));
         listIndex++;
-        var t3 = (Texture2D)Resources.Load("Enemies/ZombieTextures/zombie" + listIndex);
-        ZombieVariations.Add(t3);
+        ZombieVariations.Add((Texture2D)Resources.Load("Enemies/ZombieTextures/zombie" + listIndex));
         
         RangeTexture = (Texture2D) Resources.Load("Enemies/ZombieTextures/zombie22");
         LeaderZombieTexture = (Texture2D)Resources.Load("Enemies/ZombieTextures/zombie21");
@@ -293,9 +277,8 @@ public class Mission : MonoBehaviour {
     public PlayerReward CalculateMissionEnd()
     {
         var reward = new PlayerReward();
-        int reward2 = 0;
-        reward2 = mission.ID * 50;
-        var pm = playerData.IsCompleted(mission.ID);
+        int points = mission.ID * 50;
+        var pm = playerData.GetMission(mission.ID);
         if (pm != null)
             pm.Victories++;
         //ako misija nije ranije odradjena onda se novcic nagradjuje
@@ -336,9 +319,9 @@ public class Mission : MonoBehaviour {
             }
             reward.IsVictory = true;
         }
-        reward2 += player.TotalPoints;
-        reward.Reward = reward2;
-        playerData.Points += reward2;
+        points += player.TotalPoints;
+        reward.Reward = points;
+        playerData.Points += points;
 
         playerData.Save();
 
@@ -400,8 +383,7 @@ public class Mission : MonoBehaviour {
             return;
         }
 
-        bool  isAlready = IsUsedThisPosition(desiredFlanking,currentEnemy);
-        if (!isAlready)
+        if (!IsUsedThisPosition(desiredFlanking,currentEnemy))
         {
             currentEnemy.FlankingType = desiredFlanking;
             if (desiredFlanking == EnemyFlankingEnum.Right)

@@ -118,7 +118,7 @@ public class PlayerInformation
     /// When the ID is not found, this returns an empty PlayerMission with MissionID 0 rather than
     /// null. Callers must test MissionID &gt; 0.
     /// </summary>
-    public PlayerMission IsCompleted(int ID)
+    public PlayerMission GetMission(int ID)
     {
         foreach (PlayerMission mission in Missions)
         {
@@ -133,7 +133,7 @@ public class PlayerInformation
     {
         foreach (MissionXML mission in missions)
         {
-            var completedMission = IsCompleted(mission.ID);
+            var completedMission = GetMission(mission.ID);
             if (completedMission != null && completedMission.MissionID > 0)
                 mission.IsCompleted = true;
         }

@@ -90,7 +90,7 @@ namespace Game.Tests
         public void Player_missions_unlock_up_to_the_first_one_not_done_and_spells_fill_slots()
         {
             var player = new PlayerInformation();
-            Assert.Equal(0, player.IsCompleted(5).MissionID);
+            Assert.Equal(0, player.GetMission(5).MissionID);
             player.Missions.Add(new PlayerMission { MissionID = 1 });
             player.Missions.Add(new PlayerMission { MissionID = 2 });
             var missions = player.MarkCompletedMissions(Storage.Load(new MissionXML()));
