@@ -8,7 +8,7 @@ public class PlayerController : MonoBehaviour
     public float horizontal;
     public float vertical;
     public DirectionEnum Direction;
-    public CharacterController c;
+    public CharacterController controller;
     public PlayerAnimation anim;
     public PlayerMovement movement;
     public Mission mission;
@@ -39,7 +39,7 @@ public class PlayerController : MonoBehaviour
     int comboAttackDamage;
     float deadTimer;
     float chanceOnTheGround;
-    float curentStrongTimer;
+    float currentStrongTimer;
     int currentSpecialEffectIndex = -1;
 
     string hitAnimation;
@@ -63,11 +63,11 @@ public class PlayerController : MonoBehaviour
 
         if (gameObject.GetComponent<CharacterController>() == null)
         {
-            c = gameObject.AddComponent<CharacterController>();
+            controller = gameObject.AddComponent<CharacterController>();
         }
         else
         {
-            c = gameObject.GetComponent<CharacterController>();
+            controller = gameObject.GetComponent<CharacterController>();
         }
 
         gameStatus = GameStatusEnum.Game;
@@ -77,7 +77,7 @@ public class PlayerController : MonoBehaviour
         MaximumHp = 3 + mission.playerData.BonusHP;
         IsAttack = false;
         // Starts above strongTimer so the strong attack is ready at once.
-        curentStrongTimer =20;
+        currentStrongTimer =20;
 
         // Starts above globalCooldown (1.4 s), so the first normal attack is not delayed.
         attackTimer = 3;
@@ -241,8 +241,7 @@ public class PlayerController : MonoBehaviour
         if (lastComboAttack == 1 && attackTimer >= 0.5f || lastComboAttack == 2 && attackTimer >= 1)
         {
             isComboDamage = true;
-            List<BaseEnemy> l = mission.CurrentEnemies;
-            foreach (var enemy in l)
+            foreach (var enemy in mission.CurrentEnemies)
             {
                 if (movement.IsInComboRange(enemy))
                 {
@@ -294,7 +293,6 @@ public class PlayerController : MonoBehaviour
         {
             return;
         }
-        enemy = SwordHit.gameObject.GetComponent<BaseEnemy>();
 
         if (enemy == null)
         {
@@ -368,7 +366,7 @@ public class PlayerController : MonoBehaviour
 
     public void Timers()
     {
-        curentStrongTimer += Time.deltaTime;
+        currentStrongTimer += Time.deltaTime;
 
         attackTimer += Time.deltaTime;
 
@@ -402,8 +400,7 @@ public class PlayerController : MonoBehaviour
             }
             // GetRandom(2, 0) only produces a value that is neither 0 nor outside these cases, so
             // one of the two death animations plays.
-            int i = GlobalSettings.GetRandom(2, 0);
-            switch (i)
+            switch (GlobalSettings.GetRandom(2, 0))
             {
                 case 1:
                     anim.PlayAction(AttackTypeEnum.Dead1);
@@ -550,7 +547,7 @@ public class PlayerController : MonoBehaviour
         {
             return;
         }
-        if (curentStrongTimer < strongTimer||attackTimer<globalCooldown)
+        if (currentStrongTimer < strongTimer||attackTimer<globalCooldown)
         {
             return;
         }
@@ -567,7 +564,7 @@ public class PlayerController : MonoBehaviour
                 anim.PlayAction(AttackTypeEnum.Strong3);
                 break;
         }
-        curentStrongTimer = 0;
+        currentStrongTimer = 0;
 
         ResetAttackStats(PlayerGameStateEnum.StrongAttack, true);
     }
@@ -623,7 +620,7 @@ public class PlayerController : MonoBehaviour
             {
                 return false;
             }
-            if (attackTimer > globalCooldown && curentStrongTimer > strongTimer)
+            if (attackTimer > globalCooldown && currentStrongTimer > strongTimer)
             {
                 return true;
             }

@@ -183,7 +183,7 @@ public class PlayerMovement
         #endregion
 
         // move the character
-        player.c.Move(dir * 3f * Time.deltaTime);
+        player.controller.Move(dir * 3f * Time.deltaTime);
 
         // no care if we're goint diagonal or straight
         // just make the horizontal = 0 and next time update will be repeted
