@@ -80,17 +80,17 @@ public class MainMenu : MonoBehaviour {
 		playerEffects = new List<SpecialEffectXML>();
 		List<SpecialEffectXML> effects = Storage.Load(new SpecialEffectXML());
 		foreach (SpecialEffectXML effect in effects) {
-			foreach (PlayerSpecialEffect player in playerData.Effects) {
-				if (player.SpecialEffectID == effect.ID) {
+			foreach (PlayerSpecialEffect ownedEffect in playerData.Effects) {
+				if (ownedEffect.SpecialEffectID == effect.ID) {
 					effect.LoadIcon();
 					playerEffects.Add(effect);
-					player.SpecialEffect = effect;
+					ownedEffect.SpecialEffect = effect;
 				}
 			}
-			foreach (PlayerSelectedEffect player in playerData.SelectedEffects) {
-				if (player.SpecialEffectID == effect.ID) {
+			foreach (PlayerSelectedEffect selectedEffect in playerData.SelectedEffects) {
+				if (selectedEffect.SpecialEffectID == effect.ID) {
 					effect.LoadIcon();
-					player.SpecialEffect = effect;
+					selectedEffect.SpecialEffect = effect;
 				}
 			}
 		}
@@ -235,24 +235,24 @@ public class MainMenu : MonoBehaviour {
 			GUI.Label(button, "Slot " + (selectedSpell.Index + 1) + " - " + selectedSpell.SpecialEffect.Name, Skin.customStyles[1]);
 		}
 		y += buttonHeight * 2;
-		int selectedIndex = 0;
+		int column = 0;
 		foreach (SpecialEffectXML effect in playerEffects) {
-			bool is_allow = false;
+			bool isAssigned = false;
 			foreach (PlayerSelectedEffect playerEffect in playerData.SelectedEffects) {
 				if (effect.ID == playerEffect.SpecialEffectID) {
-					is_allow = true;
+					isAssigned = true;
 					break;
 				}
 			}
-			if (is_allow) continue;
-			button = new Rect(buttonIndent * 2 + (smallButtonSize + 20) * selectedIndex, y, smallButtonSize, smallButtonSize);
+			if (isAssigned) continue;
+			button = new Rect(buttonIndent * 2 + (smallButtonSize + 20) * column, y, smallButtonSize, smallButtonSize);
 			if (GUI.Button(button, effect.Icon, Skin.customStyles[0])) {
 				selectedSpell = playerData.SelectSpell(selectedSpell.Index, effect);
 				playerData.Save();
 			}
-			selectedIndex++;
-			if (selectedIndex > 5) {
-				selectedIndex = 0;
+			column++;
+			if (column > 5) {
+				column = 0;
 				y += smallButtonSize + 5;
 			}
 
@@ -477,7 +477,6 @@ public class MainMenu : MonoBehaviour {
 				selectedPage++;
 			}
 		}
-		int counter = (selectedPage * 18 + 1);
 		int x=0;
 		int y=0;
 		foreach (MissionCampaign mission in selectedCampaign.Missions.GetRange(selectedPage * 18, Math.Min(18, selectedCampaign.Missions.Count - selectedPage * 18))) {
@@ -493,7 +492,6 @@ public class MainMenu : MonoBehaviour {
 				GUI.Button(button, Padlock, Skin.customStyles[0]);
 			}
 			x++;
-			counter++;
 			if (x > 5) {
 				x = 0;
 				y++;
