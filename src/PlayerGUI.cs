@@ -59,7 +59,7 @@ public class PlayerGUI : MonoBehaviour
 	float shurikenWidth;
 		
 	/// <summary>
-	/// An Inherentance of PlayerController Data
+	/// The player's saved data, handed on by PlayerController
 	/// </summary>
 	public PlayerInformation playerData;
 
@@ -540,7 +540,7 @@ public class PlayerGUI : MonoBehaviour
 
     void CenterBox()
     {
-        Rect rect = new Rect(0, 0, Screen.width, Screen.height); ;
+        Rect rect = new Rect(0, 0, Screen.width, Screen.height);
         GUI.Box(rect, string.Empty, Skin.window);
     }
     void GameGUI()
@@ -548,8 +548,8 @@ public class PlayerGUI : MonoBehaviour
         if (player.mission.playerData.Combo > 0)
         {
 			// Panel width is 16 HP slots wide. In the widest band this is (8 + 4) × 16 = 192.
-			float tmp = (playerHpBar + hpIncrement) * 16;
-            rect = new Rect(0, (labelSize + 10), tmp, labelSize);
+			float panelWidth = (playerHpBar + hpIncrement) * 16;
+            rect = new Rect(0, (labelSize + 10), panelWidth, labelSize);
             GUI.Label(rect, string.Empty);
             
             // There are five star slots. Each star is drawn once comboCharge reaches its index,
@@ -611,9 +611,9 @@ public class PlayerGUI : MonoBehaviour
             if (player.comboCharge > 0)
             {
 				// The bar shrinks from full width as currentComboTimer goes toward comboTimer. At
-				// half time and tmp 192 the width is 192 - 91 = 101.
-				float a = (tmp - 10) *(player.currentComboTimer/ player.comboTimer);
-                rect = new Rect(5, (labelSize * 2) + 8, (tmp-a), 5);
+				// half time and panelWidth 192 the width is 192 - 91 = 101.
+				float elapsedWidth = (panelWidth - 10) *(player.currentComboTimer/ player.comboTimer);
+                rect = new Rect(5, (labelSize * 2) + 8, (panelWidth-elapsedWidth), 5);
                 GUI.DrawTexture(rect, TimeProgress);
 			}
         }

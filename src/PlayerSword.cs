@@ -36,7 +36,7 @@ public class PlayerSword : MonoBehaviour
 	}
 	
 	#endregion		
-	#region OnTriggerEnter/Exit
+	#region OnCollisionEnter/OnTriggerExit
 	
 	void OnCollisionEnter (Collision collision)
 	{

@@ -63,10 +63,10 @@ public class UpgradeProcess
         process.upgrades.Add(comboAttack);
 
         //knockdown upgrade
-        var knive = new UpgradeItem("Knockdown", "Every point increase your chance for knockdown enemy", KnockdownChance, 2, 1, UpgradeTypeEnum.KnockdownChance, isActiveCombo);
-        knive.CalculatePrice(player.ChanceOnTheGround, 800, 8, 30, player.Points);
-        knive.Page = 1;
-        process.upgrades.Add(knive);
+        var knockdown = new UpgradeItem("Knockdown", "Every point increase your chance for knockdown enemy", KnockdownChance, 2, 1, UpgradeTypeEnum.KnockdownChance, isActiveCombo);
+        knockdown.CalculatePrice(player.ChanceOnTheGround, 800, 8, 30, player.Points);
+        knockdown.Page = 1;
+        process.upgrades.Add(knockdown);
 
         LoadSpecialEffectsUpgrades(player,process);
 
