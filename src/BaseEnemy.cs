@@ -36,7 +36,6 @@ public class BaseEnemy : MonoBehaviour
 	private float hpBarHeight = 10.0f;
 	public float groundTimer;
 	public string hitAnimation;
-	private GameObject SwarmEffect;
 	public float damageDisplayCounter;
 	public int currentDamage;
 	public bool isDisplayDamage;

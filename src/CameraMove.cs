@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class CameraMove : MonoBehaviour
 {
-    private float timer;
     private Transform player;
     private float zConstant = 8f;
 

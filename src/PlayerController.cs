@@ -19,8 +19,6 @@ public class PlayerController : MonoBehaviour
     public int CurrentHp;
     public bool IsAttack;
 
-    PlayerGameStateEnum previousFrame;
-
 
     private int lastAttack;
     private int lastStrongAttack;
@@ -42,7 +40,6 @@ public class PlayerController : MonoBehaviour
     float currentStrongTimer;
     int currentSpecialEffectIndex = -1;
 
-    string hitAnimation;
     //audio
     AudioClip NinjaHit;
     AudioClip NinjaDead;

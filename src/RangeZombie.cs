@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class RangeZombie : BaseEnemy
 {	
-	public GameObject ZombieRenderer;
 	private string idleAnimation;
 	private string attackAnimation;
 	private string walkAnimation;

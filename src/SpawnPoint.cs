@@ -20,7 +20,6 @@ public class SpawnPoint : MonoBehaviour
 	private int currentCreatures;
 	private Mission mission;
 	private PlayerController player;
-	private GameObject DarkRitual;
 	private GameObject go;
 	
 	void Start ()
