@@ -122,7 +122,7 @@ public class Mission : MonoBehaviour {
                     {
                         se.LoadIcon();
                         se.LoadPrefab();
-                        se.currentTimer = 200;
+                        se.castTimer = 200;
                         foreach (var ef in playerData.Effects)
                         {
                             if (ef.SpecialEffectID == se.ID)

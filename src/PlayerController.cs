@@ -369,11 +369,11 @@ public class PlayerController : MonoBehaviour
 
         foreach (var effect in mission.playerData.SelectedEffects)
         {
-            effect.SpecialEffect.currentTimer += Time.deltaTime;
+            effect.SpecialEffect.castTimer += Time.deltaTime;
             // The selected spell only fires after its 0.15 s timer runs, giving the Magic
             // animation time to start. CastEffect sets the index back to -1, so each cast fires
             // once.
-            if (effect.SpecialEffect.currentTimer >= 0.15f && currentSpecialEffectIndex == effect.Index)
+            if (effect.SpecialEffect.castTimer >= 0.15f && currentSpecialEffectIndex == effect.Index)
             {
                 CastEffect();
             }
@@ -486,7 +486,7 @@ public class PlayerController : MonoBehaviour
             return;
         // Restarting the spell timer sets when Timers will cast it. A cast also counts as activity
         // for the combo decay.
-        e.SpecialEffect.currentTimer = 0f;
+        e.SpecialEffect.castTimer = 0f;
         currentComboTimer = 0;
         currentSpecialEffectIndex = index;
        

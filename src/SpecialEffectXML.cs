@@ -24,11 +24,11 @@ public class SpecialEffectXML : BasicItem
     public int Timer;
 
     /// <summary>
-    /// currentTimer is elapsed time. CurrentTimer is the cooldown, which LoadPrefab copies from
-    /// Timer.
+    /// castTimer is the time since the last cast. CurrentTimer is the cooldown, which LoadPrefab
+    /// copies from Timer.
     /// </summary>
     [XmlIgnore]
-    public float currentTimer;
+    public float castTimer;
     [XmlIgnore]
     public int CurrentTimer;
 
@@ -62,7 +62,7 @@ public class SpecialEffectXML : BasicItem
         {
             // Elapsed time must strictly exceed the cooldown. Example: with Timer 60, 60.5 allows
             // a cast.
-            if (currentTimer > CurrentTimer)
+            if (castTimer > CurrentTimer)
                 return true;
 
             return false;
@@ -76,7 +76,7 @@ public class SpecialEffectXML : BasicItem
         {
             // Elapsed time is truncated. Example: cooldown 60 and 12.7 elapsed gives 48. The value
             // goes negative after the cooldown.
-            return CurrentTimer - (int)currentTimer;
+            return CurrentTimer - (int)castTimer;
         }
     }
 }
